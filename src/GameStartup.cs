@@ -167,6 +167,8 @@ public class GameStartup : MonoBehaviour
 		// If the ad load has not stopped this coroutine after DefaultAdsTimeOut seconds (15 by
 		// default), the ad is discarded and the game is let through.
 		yield return new WaitForSeconds (DefaultAdsTimeOut);
+		launchAdState = State.Failed;
+		LaunchAdsShownOnce = true;
 		interstitial.Destroy ();
 		LoadingCanvas.SetActive (false);	
 		StopCoroutine (coroutine);
