@@ -305,6 +305,9 @@ public static class Program
 		shop.coinOff = Icon ("Coin Tab Off", shop.shopPanel);
 		shop.ballOn = Icon ("Ball Tab On", shop.shopPanel);
 		shop.ballOff = Icon ("Ball Tab Off", shop.shopPanel);
+		foreach (var tab in new [] { shop.diamondOff, shop.coinOn, shop.ballOn }) {
+			tab.SetActive (false);
+		}
 		shop.diamondPanel = Panel ("Diamond Panel", shop.shopPanel, true);
 		shop.coinPanel = Panel ("Coin Panel", shop.shopPanel);
 		shop.ballPanel = Panel ("Ball Panel", shop.shopPanel);
