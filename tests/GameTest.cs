@@ -16,6 +16,11 @@ public abstract class GameTest : IDisposable
 	readonly string folder = Path.Combine (Path.GetTempPath (), Path.GetRandomFileName ());
 	StringWriter output;
 
+	protected GameTest ()
+	{
+		Directory.CreateDirectory (folder);
+	}
+
 	protected string Out { get { return output.ToString (); } }
 
 	/// <summary>A launch of the app; what the previous one saved stays.</summary>
@@ -29,7 +34,6 @@ public abstract class GameTest : IDisposable
 				type.TypeInitializer.Invoke (null, null);
 			}
 		}
-		Directory.CreateDirectory (folder);
 		Console.SetOut (output = new StringWriter ());
 		Program.Boot (new [] { "--prefs", Path.Combine (folder, "prefs.txt") }.Concat (settings).ToArray ());
 		Play ("wait 0.1");
