@@ -53,7 +53,7 @@ public static class Program
 		Engine.Start ("Gameplay", typeof (GameplayManager).Assembly);
 	}
 
-	/// <summary>Runs one command; every command but wait and show is followed by one frame.</summary>
+	/// <summary>Runs one command: a tap acts in a frame after the Updates, as the event system does; the other commands but wait and show are followed by one frame.</summary>
 	public static void Run (string line)
 	{
 		var words = line.Split (new [] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
@@ -63,10 +63,12 @@ public static class Program
 		string rest = string.Join (" ", words.Skip (1));
 		switch (words [0]) {
 		case "tap":
-			if (!Engine.Tap (rest)) {
-				Console.WriteLine ("No tappable button " + rest);
-			}
-			break;
+			Engine.Frame (FrameTime, () => {
+				if (!Engine.Tap (rest)) {
+					Console.WriteLine ("No tappable button " + rest);
+				}
+			});
+			return;
 		case "back":
 			Input.keysDown.Add (KeyCode.Escape);
 			break;

@@ -263,8 +263,8 @@ namespace UnityEngine
 			return behaviour.gameObject.activeInHierarchy && behaviour.gameObject.components.Contains (behaviour);
 		}
 
-		/// <summary>One frame: the pending Starts, the Updates, the due coroutines and timed calls, then a pending scene load.</summary>
-		public static void Frame (float delta)
+		/// <summary>One frame: the pending Starts, the Updates, the event system's turn (a tap), the due coroutines and timed calls, then a pending scene load.</summary>
+		public static void Frame (float delta, Action events = null)
 		{
 			Time.deltaTime = delta * Time.timeScale;
 			Time.time += Time.deltaTime;
@@ -280,6 +280,9 @@ namespace UnityEngine
 				if (behaviour.started && behaviour.enabled && Alive (behaviour)) {
 					Call (behaviour, "Update");
 				}
+			}
+			if (events != null) {
+				Run (events);
 			}
 			List<Routine> due;
 			lock (routines) {
