@@ -149,7 +149,7 @@ public class JobTests : GameTest
 	public void TimedLevelRunsOutIntoTheClockContinue ()
 	{
 		LaunchWith ("LevelsUnlocked", 5);
-		Play ("tap 5", "wait 1.1");
+		Play ("tap 5", "wait 2");
 		Assert.Equal ("28", Text ("SecondsText"));
 		Assert.True (Find ("Infinite Balls").GetComponent<UnityEngine.UI.Image> ().enabled);
 		Play ("wait 36");
