@@ -24,7 +24,7 @@ public class Ads : MonoBehaviour {
 	}
 
 	public void admobInterstitial () {
-		if (interstitial != null && interstitial.IsLoaded ()) {
+		if (interstitial.IsLoaded ()) {
 			interstitial.Show ();
 		}
 	}
