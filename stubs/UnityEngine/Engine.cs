@@ -14,7 +14,7 @@ namespace UnityEngine
 		/// <summary>The file that PlayerPrefs.Save writes and the first read loads.</summary>
 		public static string prefsFile = "prefs.txt";
 		public static List<GameObject> objects = new List<GameObject> ();
-		public static float realtime;
+		static float realtime;
 		internal static bool makingAsset;
 		internal static List<string> sceneNames = new List<string> ();
 		internal static Scene activeScene;
