@@ -16,7 +16,7 @@ namespace UnityEngine
 		public static List<GameObject> objects = new List<GameObject> ();
 		static float realtime;
 		internal static bool makingAsset;
-		internal static List<string> sceneNames = new List<string> ();
+		static List<string> sceneNames = new List<string> ();
 		internal static Scene activeScene;
 		internal static string pendingScene;
 		static int building;
