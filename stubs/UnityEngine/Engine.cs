@@ -93,7 +93,7 @@ namespace UnityEngine
 			}
 			activeScene = new Scene { name = scene, buildIndex = sceneNames.IndexOf (scene) };
 			Build (scenes [scene]);
-			foreach (var o in objects.ToList ()) {
+			foreach (var o in objects.Where (o => o.transform.parent == null).ToList ()) {
 				AwakeTree (o);
 			}
 		}
