@@ -385,7 +385,7 @@ public class GameplayManager : MonoBehaviour {
 		if(isNextLevel == false && FallingCanCounter.isLevelClear == true) {
             
 			isNextLevel = true;
-			if (PlayerPrefs.GetInt ("LevelsUnlocked") <= levelNo) {
+			if (PlayerPrefs.GetInt ("LevelsUnlocked") <= levelNo && levelNo < 100) {
 				PlayerPrefs.SetInt ("LevelsUnlocked", levelNo + 1);
 				PlayerPrefs.Save ();
 			}

@@ -180,5 +180,12 @@ public class RuleTests : GameTest
 		LaunchWith ("LevelsUnlocked", 100);
 		Play ("tap 100", "wait 0.1", "fall Can 1", "fall Can 2", "fall Can 3", "wait 2", "tap next");
 		Assert.NotNull (Find ("Congratulation Popup"));
+		Play ("tap CloseCongratulationPopup", "tap ExitGameplay");
+		Assert.DoesNotContain ("Exception", Out);
+		Relaunch ();
+		Play ("wait 2");
+		Assert.DoesNotContain ("Exception", Out);
+		Assert.Equal ("600", Text ("Total Coin"));
+		Assert.True (Tappable ("100"));
 	}
 }
