@@ -352,7 +352,7 @@ public static class Program
 		return ball;
 	}
 
-	/// <summary>The level rule: 3 balls and 3 cans with a fence; every 5th level timed, every 7th a target level, from 88 on a danger can.</summary>
+	/// <summary>The level rule: 3 balls and 3 cans with a fence; every 5th level timed with 100 balls, every 7th a target level, from 88 on a danger can.</summary>
 	static GameObject Level (int n)
 	{
 		var level = new GameObject (n + string.Empty);
@@ -365,6 +365,7 @@ public static class Program
 		Prop ("Fence", "Untagged", level, 360f).transform.position = new Vector3 (360f, 900f, 300f);
 		if (n % 5 == 0) {
 			level.AddComponent<Timer> ().timer = 30f;
+			targets.NoOfBalls = 100;
 		}
 		if (n % 7 == 0) {
 			targets.isTarget = true;
