@@ -189,6 +189,7 @@ public class SwipeScript : MonoBehaviour
 						rb.AddForce (-direction.x * 1.0f, -direction.y * 0.75f, throwForceInZ / timeInterval);
 
 						ballThrown++;
+						FallingCanCounter.Instance.playThrowSound ();
 
 						// Disabling this component stops a thrown ball from being grabbed again,
 						// and the object is removed 2 s later.

@@ -84,6 +84,7 @@ public class JobTests : GameTest
 		Assert.Equal (2, balls.Length);
 		Assert.Equal (525f, balls [0].GetComponent<Rigidbody> ().velocity.y);
 		Assert.Equal (1, SwipeScript.ballThrown);
+		Assert.Equal (1, Count ("Sound: throw"));
 		Assert.Null (Find ("Help"));
 		Play ("wait 1.2");
 		Assert.Equal ("2", Text ("Balls Text"));
