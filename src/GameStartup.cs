@@ -182,8 +182,10 @@ public class GameStartup : MonoBehaviour
 		// The request is marked pending first so that OnApplicationPause can interrupt it.
 		launchAdState = State.Requesting;
 			
+		// The timeout's coroutine can start only on the main thread, so TimeOut runs here; the
+		// thread is never started, and the IsAlive checks find it stopped.
 		thread = new Thread(TimeOut);
-		thread.Start ();
+		TimeOut ();
 
 		string adUnitId = LaunchAdUnitId;
 		interstitial = new InterstitialAd (adUnitId);

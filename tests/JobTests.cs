@@ -17,6 +17,7 @@ public class JobTests : GameTest
 		Assert.Contains ("Ad shown: launch-interstitial", Out);
 		Assert.Null (Find ("LoadingCanvas"));
 		Assert.Equal (GameStartup.State.Completed, GameStartup.instance.launchAdState);
+		Assert.DoesNotContain ("Exception", Out);
 	}
 
 	[Fact]

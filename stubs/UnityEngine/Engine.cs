@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -25,6 +26,7 @@ namespace UnityEngine
 		static Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject> ();
 		static List<Routine> routines = new List<Routine> ();
 		static List<Timed> timed = new List<Timed> ();
+		static Thread mainThread;
 
 		class Routine
 		{
@@ -71,6 +73,7 @@ namespace UnityEngine
 		/// <summary>Runs the game's RuntimeInitializeOnLoadMethod methods, then loads the first scene.</summary>
 		public static void Start (string scene, Assembly game)
 		{
+			mainThread = Thread.CurrentThread;
 			foreach (var method in game.GetTypes ().SelectMany (t => t.GetMethods (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))) {
 				if (method.IsDefined (typeof (RuntimeInitializeOnLoadMethodAttribute), false)) {
 					method.Invoke (null, null);
@@ -217,8 +220,13 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Like the engine, starts a coroutine only on the main thread; from another thread the console shows the error.</summary>
 		internal static void StartCoroutine (MonoBehaviour owner, IEnumerator steps)
 		{
+			if (Thread.CurrentThread != mainThread) {
+				Console.WriteLine ("Exception: StartCoroutine can only be called from the main thread");
+				return;
+			}
 			var routine = new Routine { owner = owner, steps = steps };
 			if (Step (routine)) {
 				lock (routines) {
