@@ -1,6 +1,6 @@
 /*
  * Stores the level's ball and can totals in PlayerPrefs at Awake, flags target levels on
- * FallingCanCounter, and publishes itself as Instance in Start.
+ * FallingCanCounter, and publishes itself as Instance, all at Awake, before any ball's Start reads it.
  */
 using UnityEngine;
 
@@ -13,6 +13,7 @@ public class TargetsBalls : MonoBehaviour {
 
 	// Use this for initialization
 	void Awake () {
+		Instance = this;
 		PlayerPrefs.SetInt ("TotalCans", NoOfCans);
 		PlayerPrefs.SetInt ("TotalBalls", NoOfBalls);
 		FallingCanCounter.Instance.isTargetLevel = isTarget;
@@ -20,7 +21,6 @@ public class TargetsBalls : MonoBehaviour {
 	
 	void Start()
 	{
-		Instance = this;
 	}
 	void Update () {
 	
