@@ -196,55 +196,56 @@ public class GameplayManager : MonoBehaviour {
 	public void SpawnBall () {
 		
 		string ballName = PlayerPrefs.GetString ("SelectedBall");
+		GameObject ball;
 
 		switch (ballName) {
 
 			case "default":
 
-				Instantiate (Resources.Load ("Ball"));
-				GameObject.Find ("Ball(Clone)").transform.parent = GameObject.Find (levelNo + "(Clone)").transform;
+				ball = (GameObject) Instantiate (Resources.Load ("Ball"));
+				ball.transform.parent = GameObject.Find (levelNo + "(Clone)").transform;
 				break;
 
 			case "ball1":
 
-				Instantiate (Resources.Load ("SoccerBall"));
-				GameObject.Find ("SoccerBall(Clone)").transform.parent = GameObject.Find (levelNo + "(Clone)").transform;
+				ball = (GameObject) Instantiate (Resources.Load ("SoccerBall"));
+				ball.transform.parent = GameObject.Find (levelNo + "(Clone)").transform;
 				break;
 
 			case "ball2":
 
-				Instantiate (Resources.Load ("VolleyBall"));
-				GameObject.Find ("VolleyBall(Clone)").transform.parent = GameObject.Find (levelNo + "(Clone)").transform;
+				ball = (GameObject) Instantiate (Resources.Load ("VolleyBall"));
+				ball.transform.parent = GameObject.Find (levelNo + "(Clone)").transform;
 				break;
 
 			case "ball3":
 
-				Instantiate (Resources.Load ("GolfBall"));
-				GameObject.Find ("GolfBall(Clone)").transform.parent = GameObject.Find (levelNo + "(Clone)").transform;
+				ball = (GameObject) Instantiate (Resources.Load ("GolfBall"));
+				ball.transform.parent = GameObject.Find (levelNo + "(Clone)").transform;
 				break;
 
 			case "ball4":
 
-				Instantiate (Resources.Load ("TTBall"));
-				GameObject.Find ("TTBall(Clone)").transform.parent = GameObject.Find (levelNo + "(Clone)").transform;
+				ball = (GameObject) Instantiate (Resources.Load ("TTBall"));
+				ball.transform.parent = GameObject.Find (levelNo + "(Clone)").transform;
 				break;
 			
 			case "ball5":
 
-				Instantiate (Resources.Load ("TennisBall"));
-				GameObject.Find ("TennisBall(Clone)").transform.parent = GameObject.Find (levelNo + "(Clone)").transform;
+				ball = (GameObject) Instantiate (Resources.Load ("TennisBall"));
+				ball.transform.parent = GameObject.Find (levelNo + "(Clone)").transform;
 				break;
 
 			case "ball6":
 
-				Instantiate (Resources.Load ("RugbyBall"));
-				GameObject.Find ("RugbyBall(Clone)").transform.parent = GameObject.Find (levelNo + "(Clone)").transform;
+				ball = (GameObject) Instantiate (Resources.Load ("RugbyBall"));
+				ball.transform.parent = GameObject.Find (levelNo + "(Clone)").transform;
 				break;
 
 			case "ball7":
 
-				Instantiate (Resources.Load ("BasketBall"));
-				GameObject.Find ("BasketBall(Clone)").transform.parent = GameObject.Find (levelNo + "(Clone)").transform;
+				ball = (GameObject) Instantiate (Resources.Load ("BasketBall"));
+				ball.transform.parent = GameObject.Find (levelNo + "(Clone)").transform;
 				break;
 		}
 	}

@@ -236,9 +236,9 @@ public class SwipeScript : MonoBehaviour
 				GameObject.Find ("CanHitSound").GetComponent<AudioSource> ().PlayOneShot (canHitSound);
 			}
 
-			// The new particle object is found by its clone name and moved to the ball's position.
-			Instantiate(Resources.Load("Hit Particles"));
-			GameObject.Find ("Hit Particles(Clone)").transform.position = this.gameObject.transform.position;
+			// The new particle object is moved to the ball's position.
+			GameObject particles = (GameObject) Instantiate(Resources.Load("Hit Particles"));
+			particles.transform.position = this.gameObject.transform.position;
 		}
 
 		if (col.gameObject.tag == "wood can" && woodOnce == false) {
@@ -248,8 +248,8 @@ public class SwipeScript : MonoBehaviour
 				GameObject.Find ("CanHitSound").GetComponent<AudioSource> ().PlayOneShot (woodCanHitSound);
 			}
 
-			Instantiate(Resources.Load("Hit Particles"));
-			GameObject.Find ("Hit Particles(Clone)").transform.position = this.gameObject.transform.position;
+			GameObject particles = (GameObject) Instantiate(Resources.Load("Hit Particles"));
+			particles.transform.position = this.gameObject.transform.position;
 		}
 
 		if (col.gameObject.tag == "iron can" && ironOnce == false) {
@@ -259,8 +259,8 @@ public class SwipeScript : MonoBehaviour
 				GameObject.Find ("CanHitSound").GetComponent<AudioSource> ().PlayOneShot (ironCanHitSound);
 			}
 
-			Instantiate(Resources.Load("Hit Particles"));
-			GameObject.Find ("Hit Particles(Clone)").transform.position = this.gameObject.transform.position;
+			GameObject particles = (GameObject) Instantiate(Resources.Load("Hit Particles"));
+			particles.transform.position = this.gameObject.transform.position;
 		}
 
 		if (col.gameObject.name == "Fence" && wallOnce == false) {
