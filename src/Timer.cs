@@ -34,10 +34,10 @@ public class Timer : MonoBehaviour
 			if (timer > 0) 
 			{
 				timer -= Time.deltaTime;
-				x = (int)timer;
 				// Rounding to hundredths makes milisec the two decimal digits. For example, 12.347
 				// becomes 12.35 and is shown as 12 and 35.
 				timer = Mathf.Round (timer * 100f) / 100f;
+				x = (int)timer;
 				sec = (int)timer;
 				milisec = (int) ((timer - x) * 100);
 			}
