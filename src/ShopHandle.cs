@@ -109,9 +109,7 @@ public class ShopHandle : MonoBehaviour
                 if (PlayerPrefs.GetString("Ball1") != "Unlocked")
                 {
                     PlayerPrefs.SetString("SelectedBall", "ball1");
-                    int m = PlayerPrefs.GetInt("TotalCoins");
-                    m = m - 3000;
-                    PlayerPrefs.SetInt("TotalCoins", m);
+                    PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins") - 3000);
                     PlayerPrefs.Save();
                 }
                 PlayerPrefs.SetString("Ball1", "Unlocked");
@@ -122,9 +120,7 @@ public class ShopHandle : MonoBehaviour
                 if (PlayerPrefs.GetString("Ball2") != "Unlocked")
                 {
                     PlayerPrefs.SetString("SelectedBall", "ball2");
-                    int m = PlayerPrefs.GetInt("TotalCoins");
-                    m = m - 3000;
-                    PlayerPrefs.SetInt("TotalCoins", m);
+                    PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins") - 3000);
                     PlayerPrefs.Save();
                 }
                 PlayerPrefs.SetString("Ball2", "Unlocked");
@@ -135,9 +131,7 @@ public class ShopHandle : MonoBehaviour
                 if (PlayerPrefs.GetString("Ball3") != "Unlocked")
                 {
                     PlayerPrefs.SetString("SelectedBall", "ball3");
-                    int m = PlayerPrefs.GetInt("TotalCoins");
-                    m = m - 3000;
-                    PlayerPrefs.SetInt("TotalCoins", m);
+                    PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins") - 3000);
                     PlayerPrefs.Save();
                 }
                 PlayerPrefs.SetString("Ball3", "Unlocked");
@@ -148,9 +142,7 @@ public class ShopHandle : MonoBehaviour
                 if (PlayerPrefs.GetString("Ball4") != "Unlocked")
                 {
                     PlayerPrefs.SetString("SelectedBall", "ball4");
-                    int m = PlayerPrefs.GetInt("TotalCoins");
-                    m = m - 3000;
-                    PlayerPrefs.SetInt("TotalCoins", m);
+                    PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins") - 3000);
                     PlayerPrefs.Save();
                 }
                 PlayerPrefs.SetString("Ball4", "Unlocked");
@@ -161,9 +153,7 @@ public class ShopHandle : MonoBehaviour
                 if (PlayerPrefs.GetString("Ball5") != "Unlocked")
                 {
                     PlayerPrefs.SetString("SelectedBall", "ball5");
-                    int m = PlayerPrefs.GetInt("TotalCoins");
-                    m = m - 3000;
-                    PlayerPrefs.SetInt("TotalCoins", m);
+                    PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins") - 3000);
                     PlayerPrefs.Save();
                 }
                 PlayerPrefs.SetString("Ball5", "Unlocked");
@@ -174,9 +164,7 @@ public class ShopHandle : MonoBehaviour
                 if (PlayerPrefs.GetString("Ball6") != "Unlocked")
                 {
                     PlayerPrefs.SetString("SelectedBall", "ball6");
-                    int m = PlayerPrefs.GetInt("TotalCoins");
-                    m = m - 3000;
-                    PlayerPrefs.SetInt("TotalCoins", m);
+                    PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins") - 3000);
                     PlayerPrefs.Save();
                 }
                 PlayerPrefs.SetString("Ball6", "Unlocked");
@@ -188,9 +176,7 @@ public class ShopHandle : MonoBehaviour
                 if (PlayerPrefs.GetString("Ball7") != "Unlocked")
                 {
                     PlayerPrefs.SetString("SelectedBall", "ball7");
-                    int m = PlayerPrefs.GetInt("TotalCoins");
-                    m = m - 3000;
-                    PlayerPrefs.SetInt("TotalCoins", m);
+                    PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins") - 3000);
                     PlayerPrefs.Save();
                 }
                 PlayerPrefs.SetString("Ball7", "Unlocked");
@@ -217,9 +203,7 @@ public class ShopHandle : MonoBehaviour
                 if (PlayerPrefs.GetString("Ball1") != "Unlocked")
                 {
                     PlayerPrefs.SetString("SelectedBall", "ball1");
-                    int m = PlayerPrefs.GetInt("TotalCoins");
-                    m = m - 3000;
-                    PlayerPrefs.SetInt("TotalCoins", m);
+                    PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins") - 3000);
                     PlayerPrefs.Save();
                 }
                 PlayerPrefs.SetString("Ball1", "Unlocked");
@@ -231,9 +215,7 @@ public class ShopHandle : MonoBehaviour
                 if (PlayerPrefs.GetString("Ball2") != "Unlocked")
                 {
                     PlayerPrefs.SetString("SelectedBall", "ball2");
-                    int m = PlayerPrefs.GetInt("TotalCoins");
-                    m = m - 3000;
-                    PlayerPrefs.SetInt("TotalCoins", m);
+                    PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins") - 3000);
                     PlayerPrefs.Save();
                 }
                 PlayerPrefs.SetString("Ball2", "Unlocked");
@@ -245,9 +227,7 @@ public class ShopHandle : MonoBehaviour
                 if (PlayerPrefs.GetString("Ball3") != "Unlocked")
                 {
                     PlayerPrefs.SetString("SelectedBall", "ball3");
-                    int m = PlayerPrefs.GetInt("TotalCoins");
-                    m = m - 3000;
-                    PlayerPrefs.SetInt("TotalCoins", m);
+                    PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins") - 3000);
                     PlayerPrefs.Save();
                 }
                 PlayerPrefs.SetString("Ball3", "Unlocked");
@@ -259,9 +239,7 @@ public class ShopHandle : MonoBehaviour
                 if (PlayerPrefs.GetString("Ball4") != "Unlocked")
                 {
                     PlayerPrefs.SetString("SelectedBall", "ball4");
-                    int m = PlayerPrefs.GetInt("TotalCoins");
-                    m = m - 3000;
-                    PlayerPrefs.SetInt("TotalCoins", m);
+                    PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins") - 3000);
                     PlayerPrefs.Save();
                 }
                 PlayerPrefs.SetString("Ball4", "Unlocked");
@@ -272,9 +250,7 @@ public class ShopHandle : MonoBehaviour
                 if (PlayerPrefs.GetString("Ball5") != "Unlocked")
                 {
                     PlayerPrefs.SetString("SelectedBall", "ball5");
-                    int m = PlayerPrefs.GetInt("TotalCoins");
-                    m = m - 3000;
-                    PlayerPrefs.SetInt("TotalCoins", m);
+                    PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins") - 3000);
                     PlayerPrefs.Save();
                 }
                 PlayerPrefs.SetString("Ball5", "Unlocked");
@@ -286,9 +262,7 @@ public class ShopHandle : MonoBehaviour
                 if (PlayerPrefs.GetString("Ball6") != "Unlocked")
                 {
                     PlayerPrefs.SetString("SelectedBall", "ball6");
-                    int m = PlayerPrefs.GetInt("TotalCoins");
-                    m = m - 3000;
-                    PlayerPrefs.SetInt("TotalCoins", m);
+                    PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins") - 3000);
                     PlayerPrefs.Save();
                 }
                 PlayerPrefs.SetString("Ball6", "Unlocked");
@@ -300,9 +274,7 @@ public class ShopHandle : MonoBehaviour
                 if (PlayerPrefs.GetString("Ball7") != "Unlocked")
                 {
                     PlayerPrefs.SetString("SelectedBall", "ball7");
-                    int m = PlayerPrefs.GetInt("TotalCoins");
-                    m = m - 3000;
-                    PlayerPrefs.SetInt("TotalCoins", m);
+                    PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins") - 3000);
                     PlayerPrefs.Save();
                 }
                 PlayerPrefs.SetString("Ball7", "Unlocked");
