@@ -83,7 +83,7 @@ public class LocalNotification : MonoBehaviour
                 else if (this.intervalSeconds == State2.oneDay)
                     sec2 = 1440 * 60;
 
-                Manager.Instance.ScheduleNotificationRepeating(sec1, sec2, notificationTitle, notificationText, 2, testAttachment, profileName, 1, null);
+                Manager.Instance.ScheduleNotificationRepeating(sec1, sec2, notificationTitle, notificationText, ScheduledNotificationId, testAttachment, profileName, 1, null);
                 // Storing 1 makes the check above fail on every later launch.
                 PlayerPrefs.SetInt(Application.identifier, 1);
             }
