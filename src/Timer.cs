@@ -12,7 +12,6 @@ public class Timer : MonoBehaviour
 
 	public float timer = 30f;
 	public bool stopTimer = false;
-	int x;
 	int sec;
 	int milisec;
 	public bool flag = false;
@@ -21,7 +20,6 @@ public class Timer : MonoBehaviour
 	void Start () 
 	{
 		Instance = this;
-		x = (int) timer;
 		FallingCanCounter.Instance.isTimerLevel = true;
 	}
 	
@@ -37,9 +35,8 @@ public class Timer : MonoBehaviour
 				// Rounding to hundredths makes milisec the two decimal digits. For example, 12.347
 				// becomes 12.35 and is shown as 12 and 35.
 				timer = Mathf.Round (timer * 100f) / 100f;
-				x = (int)timer;
 				sec = (int)timer;
-				milisec = (int) ((timer - x) * 100);
+				milisec = (int) ((timer - sec) * 100);
 			}
 			else
 			{
