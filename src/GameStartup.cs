@@ -187,8 +187,7 @@ public class GameStartup : MonoBehaviour
 		thread = new Thread(TimeOut);
 		TimeOut ();
 
-		string adUnitId = LaunchAdUnitId;
-		interstitial = new InterstitialAd (adUnitId);
+		interstitial = new InterstitialAd (LaunchAdUnitId);
 		interstitial.OnAdLoaded += HandleOnAdLoaded;
 		interstitial.OnAdFailedToLoad += HandleOnAdFailedToLoad;
 		interstitial.OnAdOpening += HandleOnAdOpened;
